@@ -1,0 +1,47 @@
+using System;
+using Pelvovan;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Pelvovan
+{
+    public class GameSettingAuto : PelvovanMainClass
+    {
+        public GameSetting.TypeElement typeElement;
+
+        public GameSetting.NomElement nomElement;
+
+        //
+        // Lancement des vérifications spécifiques à l'éditeur
+        public override void InitialisationOnCommandInEditorOrOnRuntime()
+        {
+        }
+
+        //
+        // Lancement des initialisations spécifiques
+        protected override void InitialisationOnRuntime()
+        {
+        }
+
+        private void OnEnable()
+        {
+            // Only an error is logged here. The code below still dereferences gameSetting.
+            if (gameSetting == null)
+            {
+                Debug.LogError(new Exception("GameSetting non trouvé dans GestionScene"), this);
+            }
+
+            // TEXT elements need a TextMeshProUGUI. Every other type is treated as an image and
+            // needs an Image component.
+            if (typeElement == GameSetting.TypeElement.TEXT)
+            {
+                gameObject.GetComponent<TextMeshProUGUI>().text = gameSetting.GetString(nomElement);
+            }
+            else
+            {
+                gameObject.GetComponent<Image>().sprite = gameSetting.imageExterne;
+            }
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class csAnimationSpin : MonoBehaviour
+{
+	private Animation an;
+
+	private void Update()
+	{
+		// Looks up the Animation and calls Play on its default clip every frame.
+		an = base.gameObject.GetComponent<Animation>();
+		an.Play();
+
+	}
+}
