@@ -158,12 +158,12 @@ namespace UnityEngine.StandIn
         }
 
         /// <summary>
-        /// Reads one command a line and runs it; each command but show, scene, prefs and quit plays at
-        /// least one frame. Ends on "quit", at the end of input or once Application.Quit was called.
+        /// Reads one command a line and runs it; no frame plays before the first command, and each command
+        /// but xr connect, show, scene, prefs and quit plays at least one frame. Ends on "quit", at the end
+        /// of input or once Application.Quit was called.
         /// </summary>
         public static void RunConsole(GameObject root, TextReader input, TextWriter output)
         {
-            Frame();
             string line;
             while (!QuitRequested && (line = input.ReadLine()) != null)
             {
@@ -199,9 +199,9 @@ namespace UnityEngine.StandIn
                 case "dropdown": At(root, a[1]).GetComponent<Dropdown>().value = int.Parse(a[2]); Frame(); return true;
                 case "xr":
                     bool left = a[1] == "left";
+                    // A controller is switched on without a frame, as a runtime has it on before the game starts.
                     if (a[2] == "connect") XRSimulator.Connect(left, string.Join(" ", a.Skip(3)));
-                    else XRSimulator.SetFeature(left, a[2], ParseFeature(a[3]));
-                    Frame();
+                    else { XRSimulator.SetFeature(left, a[2], ParseFeature(a[3])); Frame(); }
                     return true;
                 case "show": output.WriteLine(Describe(At(root, a[1]))); return true;
                 case "scene": output.WriteLine(DescribeScene(root)); return true;

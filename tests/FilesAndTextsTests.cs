@@ -70,15 +70,6 @@ public class FilesAndTextsTests : EngineTest
     private GameObject root;
     private GestionDictionnaire dico;
 
-    // RectTransform made before parenting: the stand-in's swap to RectTransform drops the parent.
-    private static GameObject UiChild(GameObject parent, string name)
-    {
-        var go = new GameObject(name);
-        go.AddComponent<RectTransform>();
-        go.transform.SetParent(parent.transform, false);
-        return go;
-    }
-
     private GameSetting Setting()
     {
         root = Child(null, "root");
@@ -101,12 +92,12 @@ public class FilesAndTextsTests : EngineTest
     {
         PlayerPrefs.SetString("langue", "En");
         var setting = Setting();
-        var title = UiChild(root, "title");
+        var title = Child(root, "title");
         var titleText = title.AddComponent<TextMeshProUGUI>();
         var titleAuto = title.AddComponent<GameSettingAuto>();
         titleAuto.SetGameSetting(setting);
         titleAuto.nomElement = NomElement.TitrePrincipal;
-        var logo = UiChild(root, "logo");
+        var logo = Child(root, "logo");
         var logoImage = logo.AddComponent<Image>();
         var logoAuto = logo.AddComponent<GameSettingAuto>();
         logoAuto.SetGameSetting(setting);

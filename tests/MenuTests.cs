@@ -128,6 +128,15 @@ namespace Tests
         }
 
         [Fact]
+        public void Menu_LabelWithOnlyItsFrenchTextShowsItInEnglishAtItsFirstDisplay()
+        {
+            PlayerPrefs.SetString("langue", "En");
+            StartTour(() => Get<TextAssigneSuivantLangueEnCours>(Menu + "Bienvenue").texteAnglais = "");
+            GoToMenu();
+            Assert.Equal("Bienvenue au moulin", Text(Menu + "Bienvenue"));
+        }
+
+        [Fact]
         public void Menu_Job7_QwertyIsSavedShownAndMovesThePlayerWithW()
         {
             Menu_Open();

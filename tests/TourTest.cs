@@ -11,10 +11,11 @@ namespace Tests
         protected GameObject root;
         protected int initialised;
 
-        /// <summary>Builds, initialises and loads the tour, then plays its first frame.</summary>
-        protected void StartTour()
+        /// <summary>Builds the tour (then runs <paramref name="edit"/>, as a designer's change), initialises and loads it, then plays its first frame.</summary>
+        protected void StartTour(System.Action edit = null)
         {
             root = TourScene.Build();
+            edit?.Invoke();
             initialised = root.GetComponent<GlobalInitialisation>().PrimoInitialisation();
             Host.LoadScene(root);
             Host.Frame();

@@ -16,7 +16,7 @@ namespace Pelvovan
         // le texte à retourner en anglais
         public String texteAnglais;
 
-        void Start()
+        void RemplitLangueVide()
         {
             // The fallback is French when it is set, otherwise English, otherwise an empty string.
             String texteDefaut =
@@ -24,15 +24,11 @@ namespace Pelvovan
                 (texteAnglais != null && !texteAnglais.Equals("") ? texteAnglais : "");
 
             // An empty language field takes the other language's text, so both are always non-null
-            // after Start.
+            // after Awake.
             texteFrancais = (texteFrancais == null || texteFrancais.Equals("")) ? texteDefaut : texteFrancais;
             texteAnglais = (texteAnglais == null || texteAnglais.Equals("")) ? texteDefaut : texteAnglais;
         }
 
-        /// <summary>
-        /// On the first activation, OnEnable runs before Start, so empty fields have not been
-        /// filled yet at that point.
-        /// </summary>
         public void OnEnable()
         {
             if (moteur.gestionDictionnaire.langue == GestionDictionnaire.Langue.Fr)
@@ -76,6 +72,7 @@ namespace Pelvovan
         // Lancement des initialisations spécifiques
         protected override void InitialisationOnRuntime()
         {
+            RemplitLangueVide();
         }
     }
 }
