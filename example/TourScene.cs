@@ -301,7 +301,6 @@ namespace Example
             sZoom.onValueChanged.AddListener(texteZoom.MajTexteSuivantSlider);
             sZoom.onValueChanged.AddListener(cacheZoom.ControleEffetDuZoomPourCacher);
             sZoom.onValueChanged.AddListener(cacheToit.ControleEffetDuZoomPourCacher);
-            // PLUS and MOINS step on each call, so no Button (its onClick would be added twice)
             Gpe<GPE_Animation_Zoom>(p, "PLUS", "+").typeOperation = Operation.PLUS;
             Gpe<GPE_Animation_Zoom>(p, "MOINS", "-").typeOperation = Operation.MOINS;
             var zoomFixe = Gpe<GPE_Animation_Zoom>(p, "FIXE", "x1,5", null, true);
@@ -511,8 +510,8 @@ namespace Example
         }
 
         /// <summary>
-        /// A themed button: Image, ThemeAuto, the GPE and a child Text. A Button is added only where
-        /// the action may run more than once per click (its onClick gets the GPE's listener twice).
+        /// A themed button: Image, ThemeAuto, the GPE and a child Text; with button, a Button too (its
+        /// onClick runs the GPE's click, and ThemeAuto tints it).
         /// </summary>
         private static T Gpe<T>(GameObject parent, string name, string label, string cle = null, bool button = false, KeyCode key = KeyCode.None) where T : GPE
         {

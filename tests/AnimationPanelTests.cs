@@ -131,6 +131,10 @@ namespace Tests
 
             Press(Anim + "PanelLumiere/MIN");
             Near(0f, l2.intensity);
+
+            Get<GPE_Animation_Light>(Anim + "PanelLumiere/DEMI").typeOperation = AnimationGestion_SliderElement.TypeOperation.PLUS;
+            Press(Anim + "PanelLumiere/DEMI"); // steps from the current value
+            Near(0.3f, l1.intensity);
         }
 
         [Fact]
@@ -151,6 +155,11 @@ namespace Tests
             Assert.Equal("1", TextOf(Anim + "PanelClip/ValeurClip"));
             Press(Anim + "PanelClip/CLIP0");
             Assert.Equal(0, roue.GetInteger("numClip"));
+
+            Get<GPE_Animation_Clip>(Anim + "PanelClip/CLIP0").typeOperation = AnimationGestion_SliderElement.TypeOperation.MOINS;
+            Press(Anim + "PanelClip/MAX");
+            Press(Anim + "PanelClip/CLIP0"); // steps down from 3
+            Assert.Equal(2, roue.GetInteger("numClip"));
         }
 
         [Fact]
@@ -172,6 +181,10 @@ namespace Tests
             Press(Anim + "PanelCacher/BoutonToit");
             Assert.True(Shown("Toit"));
             Assert.True(on.enabled && !off.enabled);
+
+            Get<GPE_Animation_HideShow>(Anim + "PanelCacher/BoutonToit").raccourciKeyCode = KeyCode.H;
+            Host.HoldKey(KeyCode.H, 20); // a held shortcut toggles once
+            Assert.False(Shown("Toit"));
         }
 
         [Fact]
@@ -252,6 +265,13 @@ namespace Tests
             Host.Frames(5);
             Press(Zoom + "MOINS");
             Near(1f, Scale("Socle"));
+
+            Click(Zoom + "PLUS");
+            At(Anim + "PanelZoom").SetActive(false); // hidden while the throttle waits
+            Host.Frames(6);
+            At(Anim + "PanelZoom").SetActive(true);
+            Press(Zoom + "PLUS");
+            Near(1.4f, Scale("Socle"));
             Open("Skin");
             Assert.True(At(Anim + "PanelSkin").activeSelf);
         }

@@ -229,6 +229,14 @@ namespace Tests
             Assert.Equal(1, Get<Dropdown>(Autres + "DropdownQualite").value);
             Assert.Equal(1, QualitySettings.GetQualityLevel());
             Assert.False(Shown(N));
+
+            PlayerPrefs.SetInt("QualiteGraphique", 0); // the index the refilled list already holds
+            RestartTour();
+            GoToMenu();
+            Click(Menu + "BoutonAutres");
+            Assert.Equal(0, QualitySettings.GetQualityLevel());
+            Get<Dropdown>(Autres + "DropdownQualite").value = 2;
+            Assert.True(Shown(N));
         }
     }
 }

@@ -87,6 +87,9 @@ namespace Tests
             Assert.InRange(landed, -0.2f, 0f);
             Host.Frames(20);
             Near(landed, Player.position.y);
+            Player.position = new Vector3(0, 1, -3); // a second fall starts from rest too
+            Host.Frames(22);
+            Assert.True(Player.position.y > 0);
 
             At(Joueur + "/CameraFPS").transform.localPosition = new Vector3(0.3f, 1.7f, -0.2f);
             Host.Frame();

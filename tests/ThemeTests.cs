@@ -18,6 +18,10 @@ namespace Tests
 
         private string[] Played() => Get<AudioSource>("Moteur/AudioUI").playHistory.Select(c => c.name).ToArray();
 
+        /// <summary>What shows of a button's image: its colour times the Button's tint.</summary>
+        private static string Tinted(Image image, Color tint) =>
+            new Color(image.color.r * tint.r, image.color.g * tint.g, image.color.b * tint.b, image.color.a * tint.a).ToString();
+
         private string Label(string path) => At(path + "/TexteRaccourci(Clone)").GetComponent<TextMeshProUGUI>().text;
 
         [Fact]
@@ -27,20 +31,20 @@ namespace Tests
             GoToMenu();
             Image image = Get<Image>(Menu + "BoutonCredits");
             Text text = Get<Text>(Menu + "BoutonCredits/Texte");
-            Assert.Equal(Normal, image.color.ToString());
-            Assert.Equal(NormalText, text.color.ToString());
             ColorBlock colors = Get<Button>(Menu + "BoutonCredits").colors;
             Assert.Equal(new[] { Normal, Hover, Pressed }, new[] { colors.normalColor, colors.highlightedColor, colors.pressedColor }.Select(c => c.ToString()));
+            Assert.Equal(Normal, Tinted(image, colors.normalColor));
+            Assert.Equal(NormalText, text.color.ToString());
             int before = Played().Length;
 
             Host.Hover(At(Menu + "BoutonCredits"));
-            Assert.Equal(Hover, image.color.ToString());
+            Assert.Equal(Hover, Tinted(image, colors.highlightedColor));
             Assert.Equal(HoverText, text.color.ToString());
             Assert.Equal(new[] { "Survol" }, Played().Skip(before));
 
             Click(Menu + "BoutonCredits"); // enter, down, up, click, exit
             Assert.Equal(new[] { "Survol", "Survol", "Clic" }, Played().Skip(before));
-            Assert.Equal(Normal, image.color.ToString());
+            Assert.Equal(Normal, Tinted(image, colors.normalColor));
         }
 
         [Fact]
@@ -53,7 +57,7 @@ namespace Tests
 
             GoToMenu();
             Host.Hover(At(Menu + "BoutonCredits")); // after the sign's TRANSPARENT50, buttons stay opaque
-            Assert.Equal(Hover, Get<Image>(Menu + "BoutonCredits").color.ToString());
+            Assert.Equal(Hover, Tinted(Get<Image>(Menu + "BoutonCredits"), Get<Button>(Menu + "BoutonCredits").colors.highlightedColor));
         }
 
         [Fact]
@@ -78,7 +82,8 @@ namespace Tests
         [Fact]
         public void EventButtonRunsItsEventAndActivationButtonShowsItsObject()
         {
-            Visit();
+            StartTour(() => At(Pos + "BoutonSon").AddComponent<Button>()); // the click also reaches its Button
+            GoToVisit();
             Assert.False(At(S2 + "CanvasTestXR").activeSelf);
 
             Click(Pos + "BoutonSon");

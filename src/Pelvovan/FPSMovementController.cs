@@ -140,12 +140,16 @@ namespace Pelvovan
                     Vector3 movement = Quaternion.Euler(0, FPSCamera.transform.eulerAngles.y, 0) * speedVector;
                     character.Move(movement * Time.fixedDeltaTime * speed * speedMultipliCharac);
                 }
-                // fallingSpeed keeps accumulating while airborne and is never reset on landing, so
-                // each later fall starts at the speed already reached.
+                // fallingSpeed accumulates while airborne and is reset on the ground, so each fall
+                // starts from rest.
                 if (activeGravity && !IsGrounded())
                 {
                     fallingSpeed += gravity * Time.fixedDeltaTime;
                     character.Move(Vector3.up * fallingSpeed * Time.fixedDeltaTime);
+                }
+                else
+                {
+                    fallingSpeed = 0;
                 }
 
                 if (rotationVector != Vector3.zero)

@@ -22,6 +22,7 @@ namespace Pelvovan
         /// others for 0.1 s.
         /// </summary>
         protected static bool couroutineDoClickEnCours = false;
+        private bool ecouteurBoutonAjoute = false;
 
         override protected void InitialisationOnRuntime()
         {
@@ -37,8 +38,13 @@ namespace Pelvovan
                 bt.interactable = true;
                 bt.transition = Selectable.Transition.ColorTint;
                 // The Button click is routed through OnPointerClick with null event data, so
-                // overrides must accept null.
-                bt.onClick.AddListener(() => { OnPointerClick(null); });
+                // overrides must accept null. The listener is added once, whatever the number of
+                // initialisations.
+                if (!ecouteurBoutonAjoute)
+                {
+                    bt.onClick.AddListener(() => { OnPointerClick(null); });
+                    ecouteurBoutonAjoute = true;
+                }
             }
             themeAuto = gameObject.GetComponent<ThemeAuto>();
             if (themeAuto == null)
@@ -70,6 +76,11 @@ namespace Pelvovan
 
         public void OnPointerClick(PointerEventData eventData)
         {
+            // With a Button on this object, the click comes through its listener (null event data).
+            if (eventData != null && GetComponent<Button>() != null)
+            {
+                return;
+            }
             themeAuto.UpdateCouleur(ThemeSetting.EtatObjet.PRESSED);
             DoClick(eventData);
             themeAuto.UpdateCouleur(ThemeSetting.EtatObjet.NORMAL);
@@ -82,7 +93,8 @@ namespace Pelvovan
             {
                 if (!couroutineDoClickEnCours)
                 {
-                    StartCoroutine(CoroutineDoClickEnCours(eventData));
+                    // Run by the engine, so the flag is reset even when the click hides this button.
+                    moteur.StartCoroutine(CoroutineDoClickEnCours(eventData));
                 }
             }
             else
@@ -121,21 +133,20 @@ namespace Pelvovan
         }
 
         /// <summary>
-        /// GetKey fires every frame while held, so an unthrottled shortcut repeats its action each
-        /// frame.
+        /// GetKeyDown fires once per press, so a held shortcut runs its action once.
         /// </summary>
         public void Update()
         {
             if ((raccourciKeyCode != KeyCode.None) && raccourciKeyCode == KeyCode.Return)
             {
-                if (Input.GetKey(KeyCode.Return) || Input.GetKey(KeyCode.KeypadEnter) || Input.GetKey("enter"))
+                if (Input.GetKeyDown(KeyCode.Return) || Input.GetKeyDown(KeyCode.KeypadEnter) || Input.GetKeyDown("enter"))
                 {
                     DoClick(null);
                 }
             }
             else
             {
-                if ((raccourciKeyCode != KeyCode.None) && Input.GetKey(raccourciKeyCode))
+                if ((raccourciKeyCode != KeyCode.None) && Input.GetKeyDown(raccourciKeyCode))
                 {
                     DoClick(null);
                 }

@@ -31,13 +31,12 @@ namespace Pelvovan
         }
 
         /// <summary>
-        /// Always sends FIXE with numeroClip, so PLUS and MOINS act as a fixed clip number, clamped
-        /// to min..max.
+        /// Sends the configured operation; numeroClip is used by FIXE, the slider clamps to min..max.
         /// </summary>
         protected override void DoClickSpecifiqueGPE(PointerEventData eventData)
         {
             base.DoClickSpecifiqueGPE(eventData);
-            animationParametrage.animationGestion_SliderElementClip.ChangeValeur(AnimationGestion_SliderElement.TypeOperation.FIXE, numeroClip);
+            animationParametrage.animationGestion_SliderElementClip.ChangeValeur(typeOperation, numeroClip);
         }
     }
 }

@@ -31,13 +31,13 @@ namespace Pelvovan
         }
 
         /// <summary>
-        /// Always sends FIXE with valeurFixeLumiere, so PLUS and MOINS act as a fixed level, which
-        /// the slider clamps to min..max.
+        /// Sends the configured operation; valeurFixeLumiere is used by FIXE, the slider clamps to
+        /// min..max.
         /// </summary>
         protected override void DoClickSpecifiqueGPE(PointerEventData eventData)
         {
             base.DoClickSpecifiqueGPE(eventData);
-            animationParametrage.animationGestion_SliderElementLight.ChangeValeur(AnimationGestion_SliderElement.TypeOperation.FIXE, valeurFixeLumiere);
+            animationParametrage.animationGestion_SliderElementLight.ChangeValeur(typeOperation, valeurFixeLumiere);
         }
     }
 }

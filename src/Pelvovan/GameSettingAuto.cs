@@ -26,10 +26,11 @@ namespace Pelvovan
 
         private void OnEnable()
         {
-            // Only an error is logged here. The code below still dereferences gameSetting.
+            // Without a game setting, the error is logged and nothing is displayed.
             if (gameSetting == null)
             {
                 Debug.LogError(new Exception("GameSetting non trouvé dans GestionScene"), this);
+                return;
             }
 
             // TEXT elements need a TextMeshProUGUI. Every other type is treated as an image and

@@ -177,8 +177,9 @@ namespace Pelvovan
         //
         public void CacheFormulaire()
         {
-            // This also clears messageEnCours. A timed message running at that moment will still
-            // hide the panel when its wait ends.
+            // This also clears messageEnCours and stops a timed message still waiting, so that its
+            // end does not hide the next form.
+            StopAllCoroutines();
             notificationText.text = "";
             messageEnCours = false;
             notification.SetActive(false);

@@ -352,7 +352,10 @@ namespace Pelvovan
             foreach (GameObject c in canvas)
             {
                 ChangeValeurCameraDuCanvas(c, false);
-                c.SetActive(isActif);
+                if (c != null)
+                {
+                    c.SetActive(isActif);
+                }
             }
         }
 

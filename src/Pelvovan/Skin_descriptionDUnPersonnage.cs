@@ -55,6 +55,11 @@ namespace Pelvovan
             {
                 foreach (var item in listeSkin_descriptionDUnSkin)
                 {
+                    if (item == null)
+                    {
+                        Debug.LogError("Skin_descriptionDUnSkin non renseigné");
+                        continue;
+                    }
                     item.ControleDonnees();
                 }
             }

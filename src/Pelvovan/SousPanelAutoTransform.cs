@@ -108,11 +108,9 @@ namespace Pelvovan
         {
             if (moteur == null)
             {
-                // Only an error is logged here. The next check still dereferences moteur.
                 Debug.LogError(new Exception("Script moteur manquant."), this);
             }
-
-            if (moteur.gestionScene == null)
+            else if (moteur.gestionScene == null)
             {
                 Debug.LogError(new Exception("Script moteur.gestionScene manquant."), this);
             }

@@ -71,14 +71,15 @@ namespace Pelvovan
         }
 
         /// <summary>
-        /// Every component found at initialisation gets the colour for the given state; each
-        /// missing component is simply skipped.
+        /// Every component found at initialisation gets the colour for the given state, but a
+        /// button's image, which stays white for its ColorBlock tint; each missing component is
+        /// simply skipped.
         /// </summary>
         public void UpdateCouleur(ThemeSetting.EtatObjet etatObjet)
         {
             if (image != null)
             {
-                image.color = themeSetting.GetCouleur(etatObjet, typeCouleur).colorGraphic;
+                image.color = button != null ? Color.white : themeSetting.GetCouleur(etatObjet, typeCouleur).colorGraphic;
             }
             if (text != null)
             {

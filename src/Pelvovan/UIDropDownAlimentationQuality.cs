@@ -29,6 +29,11 @@ namespace Pelvovan
             {
                 dropdown.value = QualitySettings.GetQualityLevel();
             }  
+            // The dropdown raises no change when it already held that index.
+            if (isStart)
+            {
+                OnChange();
+            }
         }
 
         /// <summary>

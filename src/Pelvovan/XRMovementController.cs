@@ -65,10 +65,12 @@ namespace Pelvovan {
 
             // Applying gravity
             if (!IsGrounded()) {
-                // fallingSpeed only ever grows and is never reset when grounded, so each later
-                // fall starts faster.
+                // fallingSpeed grows while airborne and is reset when grounded, so each fall
+                // starts from rest.
                 fallingSpeed += gravity * Time.fixedDeltaTime;
                 character.Move(Vector3.up * fallingSpeed * Time.fixedDeltaTime);
+            } else {
+                fallingSpeed = 0;
             }
         }
 

@@ -71,6 +71,9 @@ namespace UnityEngine
 
         public static bool GetKeyDown(KeyCode key) => pressedThisFrame.Contains(key);
 
+        public static bool GetKeyDown(string name) =>
+            Enum.GetValues(typeof(KeyCode)).Cast<KeyCode>().Any(k => pressedThisFrame.Contains(k) && KeyName(k) == name);
+
         public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;
 
         public static bool GetMouseButton(int button) => mouseButtons.Contains(button);
