@@ -102,27 +102,27 @@ namespace Pelvovan
         /// </summary>
         public void LanceSon(int option = 0)
         {
-            //varia : option de lancement ou non sans attendre est la fin du son
-            int varia = option/1000;
-            //varia2 : son qui se joue ou n°0 si un seul ou n°1 si deux
-            int varia2 = (option - (varia*1000))/100;
-            //varia3 : pour savoir si on joue le n°0 ou n°1 si 2 sons 0 si arrêt du premier son
-            int varia3 = (option - (varia*1000) - (varia2*100))/10;
-            //varia4 : permet de spécifier le n° du son 
-            int varia4 = (option - (varia*1000) - (varia2*100) - (varia3*10));
-            Debug.Log($"LanceSon({option}) : 1er : {varia4}, option sans attendre ({varia3})= {(varia3 == 0)} ; deuxième son actif ? : {(varia2 != 0)}, si actif n°{varia2}, option sans attendre ({varia}) = {(varia == 0)}.");
+            //optionAttenteSon2 : option de lancement ou non sans attendre est la fin du son
+            int optionAttenteSon2 = option/1000;
+            //numeroSon2 : son qui se joue ou n°0 si un seul ou n°1 si deux
+            int numeroSon2 = (option - (optionAttenteSon2*1000))/100;
+            //optionAttenteSon1 : pour savoir si on joue le n°0 ou n°1 si 2 sons 0 si arrêt du premier son
+            int optionAttenteSon1 = (option - (optionAttenteSon2*1000) - (numeroSon2*100))/10;
+            //numeroSon1 : permet de spécifier le n° du son 
+            int numeroSon1 = (option - (optionAttenteSon2*1000) - (numeroSon2*100) - (optionAttenteSon1*10));
+            Debug.Log($"LanceSon({option}) : 1er : {numeroSon1}, option sans attendre ({optionAttenteSon1})= {(optionAttenteSon1 == 0)} ; deuxième son actif ? : {(numeroSon2 != 0)}, si actif n°{numeroSon2}, option sans attendre ({optionAttenteSon2}) = {(optionAttenteSon2 == 0)}.");
             // The units digit picks the first list; an out-of-range or null entry is skipped
             // silently.
-            if (parametrageSoundTrigger != null && parametrageSoundTrigger.Length > varia4 && parametrageSoundTrigger[varia4] != null)
+            if (parametrageSoundTrigger != null && parametrageSoundTrigger.Length > numeroSon1 && parametrageSoundTrigger[numeroSon1] != null)
             {
-                parametrageSoundTrigger[varia4].LanceSon(varia3 == 0);
+                parametrageSoundTrigger[numeroSon1].LanceSon(optionAttenteSon1 == 0);
             }
             // A hundreds digit of 0 means no second sound, so list 0 can never be the second one.
-            if (varia2 != 0)
+            if (numeroSon2 != 0)
             {
-                if (parametrageSoundTrigger != null && parametrageSoundTrigger.Length > varia2 && parametrageSoundTrigger[varia2] != null)
+                if (parametrageSoundTrigger != null && parametrageSoundTrigger.Length > numeroSon2 && parametrageSoundTrigger[numeroSon2] != null)
                 {
-                    parametrageSoundTrigger[varia2].LanceSon(varia == 0);
+                    parametrageSoundTrigger[numeroSon2].LanceSon(optionAttenteSon2 == 0);
                 }
             }
         }
