@@ -185,13 +185,13 @@ namespace Pelvovan
                 // +0.01f to solve collision issues
                 // https://gamedev.stackexchange.com/questions/115023/unity-characterontroller-isgrounded-giving-problems-when-just-standing
 
-                bool grou = Physics.SphereCast(sphereCastOrigin, character.radius, Vector3.down, out RaycastHit _, sphereCastHeight, groundLayer);
+                bool grounded = Physics.SphereCast(sphereCastOrigin, character.radius, Vector3.down, out RaycastHit _, sphereCastHeight, groundLayer);
                 // Height zero or below is treated as ground even when nothing is hit.
                 if (transform.position.y <= 0) // failsafe -> notcheck collér
                 {
-                    grou = true;
+                    grounded = true;
                 }
-                return grou;
+                return grounded;
             }
         }
 }
