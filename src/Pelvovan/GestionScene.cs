@@ -453,12 +453,12 @@ namespace Pelvovan
             couroutineBasculeSurSousSceneAvecFonduNoirEnCours = false;
         }
 
-        public void BasculeSurSousSceneAvecFondu(int numeroSousSceneMenu, GameObject _emplacementContextuelTP = null, 
+        public void BasculeSurSousSceneAvecFondu(int numeroScene, GameObject _emplacementContextuelTP = null, 
             GestionMenu.MenuActif menuActif = GestionMenu.MenuActif.CREDIT)
         {
             if (couroutineBasculeSurSousSceneAvecFonduNoirEnCours == false)
             {
-                StartCoroutine(couroutineBasculeSurSousSceneAvecFonduNoir(numeroSousSceneMenu, _emplacementContextuelTP, menuActif));
+                StartCoroutine(couroutineBasculeSurSousSceneAvecFonduNoir(numeroScene, _emplacementContextuelTP, menuActif));
             }
         }
 
