@@ -321,7 +321,7 @@ namespace Pelvovan
 
             // Escape and Tab are ignored on index 0 (warning) and index 1 (menu). Tab held over
             // several frames starts only one fade because of the coroutine flag.
-            if (Input.GetKey(KeyCode.Escape) && (numSousSceneEnCours > 1))
+            if (Input.GetKey(KeyCode.Escape) && (numSousSceneEnCours > numeroSousSceneMenu))
             {
                 Debug.Log("Sortie de l'application", this);
                 Application.Quit();
@@ -329,7 +329,7 @@ namespace Pelvovan
                 return;
             }
 
-            if (Input.GetKey(KeyCode.Tab) && (numSousSceneEnCours > 1))
+            if (Input.GetKey(KeyCode.Tab) && (numSousSceneEnCours > numeroSousSceneMenu))
             {
                 BasculeSurSousSceneAvecFondu(this.numeroSousSceneMenu, null);
 
@@ -533,7 +533,7 @@ namespace Pelvovan
             // Personnalisation du début
             if (this.personnalisationDebut != null)
             {
-                if ((numSousSceneEnCours == 0) || (numSousSceneEnCours == 1))
+                if ((numSousSceneEnCours == 0) || (numSousSceneEnCours == numeroSousSceneMenu))
                 {
                     this.personnalisationDebut.SetActive(true);
                 }
@@ -559,7 +559,7 @@ namespace Pelvovan
             }
 
             // Chargement de la scene juste avant une visualisation ... pour éviter les latences
-            if (numSousSceneEnCours == 1)
+            if (numSousSceneEnCours == numeroSousSceneMenu)
             {
                 RechargeSousSceneEnCours();
             }
