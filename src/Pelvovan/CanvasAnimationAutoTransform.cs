@@ -76,9 +76,7 @@ namespace Pelvovan
             monRect.pivot = new Vector2(0, 0.5f);
             monRect.anchorMin = new Vector2(0.5f, 0.5f);
             monRect.anchorMax = new Vector2(0.5f, 0.5f);
-            Vector3 mettreAEchelle = new Vector3(1, 1, 1);
-            Vector2 laTaille = new Vector2(600, 250);
-            monRect.sizeDelta = laTaille;
+            monRect.sizeDelta = new Vector2(600, 250);
 
             handPosition = leftHand.transform.position;
             // The offset is added in camera space, so rectificationPositionXR moves the panel
@@ -92,8 +90,7 @@ namespace Pelvovan
 
             // Offsets are added to the hand's Euler angles axis by axis, not composed as a
             // rotation after it.
-            Quaternion mq1 = Quaternion.Euler(leftHand.transform.eulerAngles.x + rectificationOrientationXR.x, leftHand.transform.eulerAngles.y + rectificationOrientationXR.y, leftHand.transform.eulerAngles.z + rectificationOrientationXR.z);
-            transform.rotation = mq1;
+            transform.rotation = Quaternion.Euler(leftHand.transform.eulerAngles.x + rectificationOrientationXR.x, leftHand.transform.eulerAngles.y + rectificationOrientationXR.y, leftHand.transform.eulerAngles.z + rectificationOrientationXR.z);
         }
 
         void AffichageFPS()

@@ -593,9 +593,7 @@ namespace Pelvovan
 
             currentPlayerConfiguration.goPlayer.transform.position = cibleTP.transform.position;
 
-            Quaternion quaternionRotation1 = Quaternion.Euler(cibleTP.transform.eulerAngles.x, cibleTP.transform.eulerAngles.y, cibleTP.transform.eulerAngles.z);
-
-            currentPlayerConfiguration.goPlayer.transform.rotation = quaternionRotation1;
+            currentPlayerConfiguration.goPlayer.transform.rotation = Quaternion.Euler(cibleTP.transform.eulerAngles.x, cibleTP.transform.eulerAngles.y, cibleTP.transform.eulerAngles.z);
 
             if (controller != null)
             {

@@ -7,8 +7,7 @@ namespace Pelvovan
     {
         public static string AnalyseTag(string champ)
         {
-            string result = champ.Replace("[n]", Environment.NewLine);
-            return result;
+            return champ.Replace("[n]", Environment.NewLine);
         }
 
         /// <summary>

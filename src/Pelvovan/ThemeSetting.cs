@@ -52,30 +52,29 @@ namespace Pelvovan
         /// </summary>
         private EtatCouleur RectifieCouleur(EtatCouleur etatCouleur, TypeCouleur typeCouleur)
         {
-            EtatCouleur etatCouleurReturn = etatCouleur;
             if (typeCouleur == TypeCouleur.STANDARD)
             {
                 // The transparency levels count as opacity removed: TRANSPARENT25 leaves alpha
                 // 0.75 and TRANSPARENT75 leaves 0.25.
-                etatCouleurReturn.colorGraphic.a = 1;
+                etatCouleur.colorGraphic.a = 1;
             }
             else if (typeCouleur == TypeCouleur.TRANSPARENT25)
             {
-                etatCouleurReturn.colorGraphic.a = 0.75f;
+                etatCouleur.colorGraphic.a = 0.75f;
             }
             else if (typeCouleur == TypeCouleur.TRANSPARENT50)
             {
-                etatCouleurReturn.colorGraphic.a = 0.5f;
+                etatCouleur.colorGraphic.a = 0.5f;
             }
             else if (typeCouleur == TypeCouleur.TRANSPARENT75)
             {
-                etatCouleurReturn.colorGraphic.a = 0.25f;
+                etatCouleur.colorGraphic.a = 0.25f;
             }
             else if (typeCouleur == TypeCouleur.TRANSPARENT)
             {
-                etatCouleurReturn.colorGraphic.a = 0;
+                etatCouleur.colorGraphic.a = 0;
             }
-            return etatCouleurReturn;
+            return etatCouleur;
         }
         public EtatCouleur m_NormalColor;
         public EtatCouleur m_HoverColor;

@@ -67,13 +67,11 @@ namespace Pelvovan
                 // Returns true only when both controllers are assigned and both devices are valid.
                 // The left controller is checked first, so a failure there returns false without
                 // reading the right one.
-                UnityEngine.XR.InputDevice leftDevice = leftController.device;
                 if (leftController.device.isValid)
                 {
                     // Vérification du paramétrage pour le contrôleur droit
                     if (rightController != null)
                     {
-                        UnityEngine.XR.InputDevice rightDevice = rightController.device;
                         return rightController.device.isValid;
                     }
                 }
