@@ -152,7 +152,7 @@ namespace Pelvovan
         //
         public Langue GetLangue(String valeur, Langue defaultValue)
         {
-            foreach (Langue l in (Langue[])Enum.GetValues(typeof(Langue)))
+            foreach (Langue l in Enum.GetValues(typeof(Langue)))
             {
                 if (valeur.Equals(l.ToString()))
                 {
@@ -167,7 +167,7 @@ namespace Pelvovan
         //
         public Clavier GetClavier(String valeur, Clavier defaultValue)
         {
-            foreach (Clavier c in (Clavier[])Enum.GetValues(typeof(Clavier)))
+            foreach (Clavier c in Enum.GetValues(typeof(Clavier)))
             {
                 if (valeur.Equals(c.ToString()))
                 {

@@ -81,7 +81,7 @@ namespace Pelvovan
 
 
             // The percentage is truncated to an integer before blending.
-            this.GetComponent<Light>().color = (Color32)GetColor32Intermediaire(colors[numColorEnCours], colors[numColorSuivante], (int)((step*vitesse)));
+            this.GetComponent<Light>().color = GetColor32Intermediaire(colors[numColorEnCours], colors[numColorSuivante], (int)(step*vitesse));
         }
 
         /// <summary>
