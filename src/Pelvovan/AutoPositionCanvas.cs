@@ -113,7 +113,6 @@ namespace Pelvovan
             // camera-local directions.
             float dist = rectificationPositionFPS.z;
             Vector3 pos = cameraEC.transform.position + cameraEC.transform.forward * (dist) + cameraEC.transform.right * rectificationPositionFPS.x + cameraEC.transform.up * rectificationPositionFPS.y;
-            pos = cameraEC.transform.position + cameraEC.transform.forward * (dist) + cameraEC.transform.right * rectificationPositionFPS.x + cameraEC.transform.up * rectificationPositionFPS.y;
             transform.position = pos;
             // Euler angles are added per axis, so the panel follows the camera orientation plus
             // the fixed tilt.
