@@ -35,8 +35,8 @@ namespace Pelvovan
         /// </summary>
         public void Load(string nomDuFichier)
         {
-            string saveString = System.IO.File.ReadAllText(Application.dataPath + "/" + nomDuFichier);
-            contenuDuFichier = saveString.Split(new string[] {separateur}, System.StringSplitOptions.RemoveEmptyEntries);
+            string loadString = System.IO.File.ReadAllText(Application.dataPath + "/" + nomDuFichier);
+            contenuDuFichier = loadString.Split(new string[] {separateur}, System.StringSplitOptions.RemoveEmptyEntries);
         }
 
         public void Save(string nomDuFichier)
