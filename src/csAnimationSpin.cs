@@ -7,7 +7,7 @@ public class csAnimationSpin : MonoBehaviour
 	private void Update()
 	{
 		// Looks up the Animation and calls Play on its default clip every frame.
-		an = base.gameObject.GetComponent<Animation>();
+		an = gameObject.GetComponent<Animation>();
 		an.Play();
 
 	}

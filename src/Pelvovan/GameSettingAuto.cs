@@ -1,5 +1,4 @@
 using System;
-using Pelvovan;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
