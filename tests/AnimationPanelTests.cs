@@ -63,7 +63,7 @@ namespace Tests
         private bool Shown(string part) => At(Moulin + part).activeSelf;
 
         [Fact]
-        public void Job12_MenuHidesInactiveOptionAndOpensOnePanelAtATime()
+        public void MenuHidesInactiveOptionAndOpensOnePanelAtATime()
         {
             Visit();
 
@@ -78,7 +78,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job13_ZoomButtonsAndSliderScaleMillHidePartsAndShowValue()
+        public void ZoomButtonsAndSliderScaleMillHidePartsAndShowValue()
         {
             Visit();
             Open("Zoom");
@@ -109,7 +109,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job14_LightButtonsAndSliderScaleInitialIntensities()
+        public void LightButtonsAndSliderScaleInitialIntensities()
         {
             Visit();
             Open("Lumiere");
@@ -138,7 +138,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job15_ClipButtonsAndSliderSetNumClipOnTheWheel()
+        public void ClipButtonsAndSliderSetNumClipOnTheWheel()
         {
             Visit();
             Open("Clip");
@@ -163,7 +163,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job16_HideShowButtonTogglesRoofAndItsOnOffImages()
+        public void HideShowButtonTogglesRoofAndItsOnOffImages()
         {
             Visit();
             Open("Cacher");
@@ -188,7 +188,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job17_SkinButtonsShowSpritesNameAndReplaceMaterials()
+        public void SkinButtonsShowSpritesNameAndReplaceMaterials()
         {
             Visit();
             Open("Skin");

@@ -17,7 +17,7 @@ namespace Tests
         private Vector3 InFront(float right, float up) => Cam.position + Cam.forward * 0.2f + Cam.right * right + Cam.up * up;
 
         [Fact]
-        public void Job19_PositioningCanvasFacesTheCameraAndItsPanelsTakeTheirSizes()
+        public void PositioningCanvasFacesTheCameraAndItsPanelsTakeTheirSizes()
         {
             Visit();
 
@@ -36,7 +36,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job19_AnimationCanvasIsACameraCanvasShownWhileLeftShiftIsHeld()
+        public void AnimationCanvasIsACameraCanvasShownWhileLeftShiftIsHeld()
         {
             Visit();
             Canvas canvas = Get<Canvas>(S2 + "CanvasAnimation");

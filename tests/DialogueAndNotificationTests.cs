@@ -22,7 +22,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Dialogue_Job8_GuideOpensAtItsPoseWithStepZeroAndQuitShowsTheOpenerAgain()
+        public void Dialogue_GuideOpensAtItsPoseWithStepZeroAndQuitShowsTheOpenerAgain()
         {
             Dialogue_Visit();
             Assert.False(Shown(S2 + "/CanvasDialogue"));
@@ -103,7 +103,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Dialogue_Job9_TimedMessageShowsTwoSecondsThenHides()
+        public void Dialogue_TimedMessageShowsTwoSecondsThenHides()
         {
             StartTour();
             GoToMenu();

@@ -21,7 +21,7 @@ namespace Tests
         private bool TemoinOn(string bouton) => Get<Image>(Autres + bouton + "/Temoin").enabled;
 
         [Fact]
-        public void Menu_Job4_EachPageButtonShowsItsCanvases()
+        public void Menu_EachPageButtonShowsItsCanvases()
         {
             Menu_Open();
             Assert.True(Shown(S1 + "/CanvasCredit"));
@@ -45,7 +45,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Menu_Job5_ForcedFpsIsSavedShownAndReadBackAtTheNextStart()
+        public void Menu_ForcedFpsIsSavedShownAndReadBackAtTheNextStart()
         {
             Menu_Open();
             Click(Menu + "BoutonConfiguration");
@@ -107,7 +107,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Menu_Job6_EnglishIsSavedFollowedByTextsAndKeptAtTheNextStart()
+        public void Menu_EnglishIsSavedFollowedByTextsAndKeptAtTheNextStart()
         {
             Menu_Open();
             Click(Menu + "BoutonAutres");
@@ -137,7 +137,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Menu_Job7_QwertyIsSavedShownAndMovesThePlayerWithW()
+        public void Menu_QwertyIsSavedShownAndMovesThePlayerWithW()
         {
             Menu_Open();
             Click(Menu + "BoutonAutres");
@@ -186,7 +186,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Menu_Job10_VrSetListSelectsTheForcedTypeSavesAChoiceAndResetRestoresAuto()
+        public void Menu_VrSetListSelectsTheForcedTypeSavesAChoiceAndResetRestoresAuto()
         {
             PlayerPrefs.SetString("typeControleurForce", "XR");
             Menu_Open();
@@ -209,7 +209,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Menu_Job11_QualityListAppliesSavesAndNotifiesAChoice()
+        public void Menu_QualityListAppliesSavesAndNotifiesAChoice()
         {
             Menu_Open();
             Click(Menu + "BoutonAutres");

@@ -29,7 +29,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job20_FpsKeysMoveAndTurnThePlayer()
+        public void FpsKeysMoveAndTurnThePlayer()
         {
             StartTour();
             DismissAlert(); // AZERTY by default: Z forward, S back, Q and D turn
@@ -97,7 +97,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job21_XrRigBindsControllersAndShowsHandModelsThatFollowTriggerAndGrip()
+        public void XrRigBindsControllersAndShowsHandModelsThatFollowTriggerAndGrip()
         {
             BothControllers(right: "Casque inconnu");
             StartTour();

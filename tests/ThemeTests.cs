@@ -25,7 +25,7 @@ namespace Tests
         private string Label(string path) => At(path + "/TexteRaccourci(Clone)").GetComponent<TextMeshProUGUI>().text;
 
         [Fact]
-        public void Job18_ThemedButtonTakesStateColoursHoverSoundAndClickSound()
+        public void ThemedButtonTakesStateColoursHoverSoundAndClickSound()
         {
             StartTour();
             GoToMenu();

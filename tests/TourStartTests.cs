@@ -36,7 +36,7 @@ namespace Tests
     public class TourStartTests : TourScreen
     {
         [Fact]
-        public void Tour_Job1_InitialisationCountsInactiveComponentsAndReportsAMissingReference()
+        public void Tour_InitialisationCountsInactiveComponentsAndReportsAMissingReference()
         {
             root = TourScene.Build();
             Host.Find(root, "Moteur").GetComponent<Moteur>().gestionMenu = null;
@@ -79,7 +79,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Tour_Job2_WithoutControllersTheFpsRigRunsAndFClosesTheAlert()
+        public void Tour_WithoutControllersTheFpsRigRunsAndFClosesTheAlert()
         {
             StartTour();
 
@@ -123,7 +123,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Tour_Job3_BelvedereFadesToTheVisitAtItsSpotAndTabComesBackToCredits()
+        public void Tour_BelvedereFadesToTheVisitAtItsSpotAndTabComesBackToCredits()
         {
             StartTour();
             GoToMenu();
